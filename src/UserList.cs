@@ -8,58 +8,58 @@ namespace SLListVsObservableCollection
     /// </summary>
     public class UserList
     {
-        private string NameList;
+        private string name;
         public string Name
         {
             get
             {
-                return NameList;
+                return name;
             }
             set
             {
-                NameList = value;
+                name = value;
             }
         }
 
-        private int GradeList = 0;
+        private int grade = 0;
         public int Grade
         {
             get
             {
-                return GradeList;
+                return grade;
             }
             set
             {
-                GradeList = value;
+                grade = value;
             }
         }
     }
 
     public class UserOC
     {
-        private string Nameoc;
+        private string name;
         public string Name
         {
             get
             {
-                return Nameoc;
+                return name;
             }
             set
             {
-                Nameoc = value;
+                name = value;
             }
         }
 
-        private int Gradeoc = 0;
+        private int grade = 0;
         public int Grade
         {
             get
             {
-                return Gradeoc;
+                return grade;
             }
             set
             {
-                Gradeoc = value;
+                grade = value;
             }
         }
     }
