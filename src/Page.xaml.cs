@@ -153,7 +153,7 @@ namespace SLListVsObservableCollection
 
         private List<UserNPC> getUserCollectionNPC()
         {
-            List<UserNPC> users = new List<UserNPC>    
+            return new List<UserNPC>    
                 {
                     new UserNPC {Name="A", Grade = 2},
                     new UserNPC {Name="B", Grade = 3},
@@ -161,8 +161,6 @@ namespace SLListVsObservableCollection
                     new UserNPC {Name="D", Grade = 5 },
                     new UserNPC {Name="E", Grade = 1 }
                 };
-
-            return users;
         }
     }
 }
