@@ -41,8 +41,6 @@ namespace System.Windows
 
     public class DependencyObject
     {
-        internal readonly Collections.Generic.Dictionary<string, object> AttachedValues = new();
-
         public Dispatcher Dispatcher => Dispatcher.Main;
     }
 }

@@ -62,16 +62,13 @@ namespace System.Windows.Controls
         public override string ToString() => Content?.ToString();
     }
 
-    /// <summary>Keeps its rows, columns and children's cells; lays nothing out.</summary>
+    /// <summary>Keeps its children, rows and columns; lays nothing out.</summary>
     public class Grid : FrameworkElement
     {
         public List<UIElement> Children { get; } = new();
         public List<RowDefinition> RowDefinitions { get; } = new();
         public List<ColumnDefinition> ColumnDefinitions { get; } = new();
         public string Background { get; set; }
-
-        public static void SetRow(FrameworkElement element, int value) => element.AttachedValues["Grid.Row"] = value;
-        public static void SetColumn(FrameworkElement element, int value) => element.AttachedValues["Grid.Column"] = value;
 
         public override string ToString() => string.Join("\n", Children);
     }

@@ -42,14 +42,9 @@ namespace System.Windows
                     ((FrameworkElement)target).Name = attribute.Value;
                     names[attribute.Value] = target;
                 }
-                else if (attribute.Name.Namespace == X)
+                else if (attribute.Name.Namespace == X || parts.Length == 2)
                 {
-                    // x:Class: the target is the component itself.
-                }
-                else if (parts.Length == 2)
-                {
-                    var setter = TypeOf(element.GetDefaultNamespace() + parts[0]).GetMethod("Set" + parts[1]);
-                    setter.Invoke(null, new[] { target, FromText(attribute.Value, setter.GetParameters()[1].ParameterType) });
+                    // x:Class: the target is the component itself. Grid.Row and Grid.Column: nothing is laid out.
                 }
                 else
                 {
